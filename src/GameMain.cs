@@ -70,9 +70,13 @@ public class GameMain : MonoBehaviour
 				}
 				else if(m_onContinue == false)
 				{
-					GameObject.Find("Prefab_player(Clone)").GetComponent<Script_Player>().reSet();
-					GameObject.Find("Prefab_exit(Clone)").GetComponent<Script_Exit>().reSet();
-					m_elapsedTime_play = 0f;
+					// Time Over : Continue Popup
+					m_elapsedTime_play = m_playTime;
+					m_onContinue = true;
+					COMMONDATA.g_onContinue = true;
+					COMMONDATA.g_onPopup = true;
+					GameObject continuePopup = NGUITools.AddChild(GameObject.Find ("Panel"), Resources.Load("Prefabs/Prefab_continuePopup") as GameObject);
+					continuePopup.transform.localPosition = new Vector3 (66.0f, -200.0f, 0);
 				}
 				else
 				{
@@ -174,9 +178,13 @@ public class GameMain : MonoBehaviour
 				}
 			}
 			// OFF Google Ads
-			else
+			else if(m_playMapNumber <= COMMONDATA.g_maxStage)
 			{
 				setStage(m_playMapNumber);
+			}
+			else
+			{
+				Application.LoadLevel("ExitBall_menu");
 			}
 		}
 	}
@@ -296,6 +304,7 @@ public class GameMain : MonoBehaviour
 				reSetNPC_Object();
 				
 				m_onContinue = false;
+				COMMONDATA.g_onContinue = false;
 			}
 		}
 	}

@@ -64,11 +64,13 @@ public class PopupContinue : MonoBehaviour
 			if (m_selectIndex == 1) {
 				GameObject.FindGameObjectWithTag ("tag_btnNo").GetComponent<UISprite> ().spriteName = "pop_btn_0002";
 				Destroy (gameObject);
+				COMMONDATA.g_onPopup = false;
 				COMMONDATA.g_onContinue = false;
 			}
 		} else if (m_rect [1].Contains (tempPos)) {
 			if (m_selectIndex == 2) {
 				GameObject.FindGameObjectWithTag ("tag_btnYes").GetComponent<UISprite> ().spriteName = "pop_btn_0001";
+				COMMONDATA.g_onPopup = false;
 				GoogleIAB.purchaseProduct ("continue_1_1000");
 			Destroy (GameObject.Find("Prefab_continuePopup(Clone)").gameObject);
 			}
