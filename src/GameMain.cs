@@ -324,6 +324,7 @@ public class GameMain : MonoBehaviour
 		
 		m_playTime = 30f;		// Play Limite Time = 30 초
 		m_onPause = false;
+		COMMONDATA.g_onPause = false;
 		m_onContinue = false;
 		
 		GameObject.Find("Sprite_time_second_01").GetComponent<UISprite>().spriteName = "time_3";

@@ -174,7 +174,7 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float r, g, b;
 	}
 
 	public static class Mathf
@@ -196,7 +196,7 @@ namespace UnityEngine
 		{
 			int i = ((image.Height - 1 - y) * image.Width + x) * 4;
 			byte[] d = image.Data;
-			return new Color { r = d [i] / 255f, g = d [i + 1] / 255f, b = d [i + 2] / 255f, a = d [i + 3] / 255f };
+			return new Color { r = d [i] / 255f, g = d [i + 1] / 255f, b = d [i + 2] / 255f };
 		}
 	}
 

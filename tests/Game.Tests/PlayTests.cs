@@ -187,9 +187,11 @@ public class PlayTests
 	[Fact]
 	public void BackButtonOrKeyGoesToTheMapSelectThroughAnInterstitial ()
 	{
-		Run run = new Run (Stage1 + "tap 35 35\nwait 0.1\nshow\ntap 103 107\nback\nwait 0.1\nshow\n");
+		Run run = new Run (Stage1 + "tap 35 35\nwait 0.1\nshow\ntap 103 107\nback\nwait 0.1\nshow\ntap 195 107\nwait 1\nshow\n", "ClearMapNumber=2");
 		Assert.Equal (3, Run.Count (run.output, "ad: interstitial shown"));
 		Assert.Contains ("Sprite_menuBG 0,0 world_map_01\n", run.Show (0));
 		Assert.StartsWith ("ExitBall_menu", run.Show (1));
+		// left while paused by the tutorial, the next stage is not paused
+		Assert.Equal ("2898", run.Timer (2));
 	}
 }
