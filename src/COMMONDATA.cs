@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // The globals that every script reads and writes.
 public class COMMONDATA
 {
