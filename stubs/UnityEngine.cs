@@ -12,8 +12,7 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool alive = true;
-		string _name;
-		public virtual string name { get { return _name; } set { _name = value; } }
+		public string name;
 
 		// true while the object lives, as in Unity
 		public static implicit operator bool (Object o) { return !ReferenceEquals (o, null) && o.alive; }
@@ -48,7 +47,6 @@ namespace UnityEngine
 		internal bool started;
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T> (); }
