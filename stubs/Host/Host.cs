@@ -24,15 +24,15 @@ static class Host
 			float[] n = Array.ConvertAll (w [1..], float.Parse);
 			switch (w [0]) {
 			case "tap":
-				Mouse (n [0], n [1], true, true, false);
-				Mouse (n [0], n [1], false, false, true);
+				Mouse (n [0], n [1], true, false);
+				Mouse (n [0], n [1], false, true);
 				break;
 			case "drag":
-				Mouse (n [0], n [1], true, true, false);
+				Mouse (n [0], n [1], true, false);
 				int steps = (int)Math.Ceiling (Math.Sqrt ((n [2] - n [0]) * (n [2] - n [0]) + (n [3] - n [1]) * (n [3] - n [1])) / 4);
 				for (int i = 1; i <= steps; i++)
-					Mouse (n [0] + (n [2] - n [0]) * i / steps, n [1] + (n [3] - n [1]) * i / steps, false, true, false);
-				Mouse (n [2], n [3], false, false, true);
+					Mouse (n [0] + (n [2] - n [0]) * i / steps, n [1] + (n [3] - n [1]) * i / steps, false, false);
+				Mouse (n [2], n [3], false, true);
 				break;
 			case "back":
 				Input.escape = true;
@@ -56,11 +56,12 @@ static class Host
 	}
 
 	// screen pixels from the top-left corner; Unity counts the mouse's y from the bottom
-	static void Mouse (float x, float y, bool down, bool held, bool up)
+	// the button is held from the frame it goes down until the frame it comes up
+	static void Mouse (float x, float y, bool down, bool up)
 	{
 		Input.mousePosition = new Vector3 (x, Screen.height - y, 0);
 		Input.down = down;
-		Input.held = held;
+		Input.held = !up;
 		Input.up = up;
 		Engine.Frame ();
 		Input.down = Input.held = Input.up = false;
@@ -130,13 +131,11 @@ static class Host
 		GameObject npc = Prefab ("Prefab_npc_01", "tag_npc");
 		npc.AddComponent<Script_NPC> ();
 		npc.AddComponent<Collider> ();
-		Prefab ("Prefab_exitPopup").AddComponent<PopupExit> ();
-		Prefab ("Prefab_continuePopup").AddComponent<PopupContinue> ();
-		foreach (string popup in new[] { "Prefab_exitPopup", "Prefab_continuePopup" })
+		foreach (GameObject popup in new[] { Prefab ("Prefab_exitPopup").AddComponent<PopupExit> ().gameObject, Prefab ("Prefab_continuePopup").AddComponent<PopupContinue> ().gameObject })
 			foreach (string button in new[] { "tag_btnYes pop_btn_0001", "tag_btnNo pop_btn_0002" }) {
 				GameObject go = new GameObject ("Sprite_" + button.Split (' ') [0].Substring (4), true) { tag = button.Split (' ') [0] };
 				go.AddComponent<UISprite> ().spriteName = button.Split (' ') [1];
-				go.transform.parent = Resources.prefabs ["Prefabs/" + popup].transform;
+				go.transform.parent = popup.transform;
 			}
 		Prefab ("Prefab_complete", "tag_lock");
 		Prefab ("Prefab_lock", "tag_lock");
