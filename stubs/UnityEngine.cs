@@ -364,18 +364,11 @@ namespace UnityEngine
 		{
 			if (quit)
 				return;
-			for (int i = 0; i < objects.Count; i++)
-				foreach (Component c in objects [i].components.ToArray ())
-					if (!c.started && (!(c is Behaviour b) || b.enabled)) {
-						c.started = true;
-						c.Send ("Start");
-					}
+			Start ();
 			Each ("FixedUpdate");
 			Triggers ();
 			Each ("Update");
-			foreach (GameObject go in doomed)
-				Remove (go);
-			doomed.Clear ();
+			Sweep ();
 			if (level != null) {
 				foreach (GameObject go in objects.ToArray ())
 					if (!go.keep)
@@ -383,7 +376,27 @@ namespace UnityEngine
 				scene = level;
 				level = null;
 				buildScene (scene);
+				// the new scene is first drawn after its behaviours' Start, and without what they destroyed
+				Start ();
+				Sweep ();
 			}
+		}
+
+		static void Start ()
+		{
+			for (int i = 0; i < objects.Count; i++)
+				foreach (Component c in objects [i].components.ToArray ())
+					if (!c.started && (!(c is Behaviour b) || b.enabled)) {
+						c.started = true;
+						c.Send ("Start");
+					}
+		}
+
+		static void Sweep ()
+		{
+			foreach (GameObject go in doomed)
+				Remove (go);
+			doomed.Clear ();
 		}
 
 		static void Each (string message)

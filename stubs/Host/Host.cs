@@ -38,6 +38,7 @@ static class Host
 				Input.escape = true;
 				Engine.Frame ();
 				Input.escape = false;
+				Engine.Frame ();
 				break;
 			case "wait":
 				for (int i = 0; i < Math.Round (n [0] / Engine.frameTime); i++)

@@ -51,7 +51,7 @@ public class MenuTests
 	[Fact]
 	public void LeaderboardShowsTheTimeOfAClearedStage ()
 	{
-		Run run = new Run (PlayTests.Stage1 + PlayTests.Clear + "back\nwait 0.1\nback\ntap 300 480\n");
+		Run run = new Run (PlayTests.Stage1 + PlayTests.Clear + "back\nback\ntap 300 480\n");
 		Assert.Contains ("social: leaderboard [YOUR_LEADERBOARD_ID " + run.prefs.Split ("ClearMap_1=") [1].Split ('\n') [0] + "]", run.output);
 	}
 

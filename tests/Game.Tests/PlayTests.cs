@@ -8,7 +8,7 @@ public class PlayTests
 {
 	public const string Stage1 = "tap 240 348\ntap 103 107\ntap 200 400\n";
 	// from the ball's start to the key, then to the door
-	public const string Clear = "drag 100 300 290 490\ndrag 100 300 290 490\nwait 0.1\n";
+	public const string Clear = "drag 100 300 290 490\ndrag 100 300 290 490\n";
 	const string TimeOut = Stage1 + "drag 100 300 150 300\nwait 30.5\n";
 
 	[Fact]
@@ -58,7 +58,7 @@ public class PlayTests
 	[Fact]
 	public void TheKeyOpensTheDoorThatClearsAndSavesTheStage ()
 	{
-		Run run = new Run (Stage1 + "drag 100 300 290 490\nshow\ndrag 100 300 290 490\nwait 0.1\nshow\n");
+		Run run = new Run (Stage1 + "drag 100 300 290 490\nshow\ndrag 100 300 290 490\nshow\n");
 		Assert.Contains ("sound: key", run.Show (-1));
 		Assert.Contains ("Prefab_exit(Clone) 420,-500 door_02\n", run.Show (0));
 		Assert.Contains ("sound: clear", run.Show (0));
@@ -131,7 +131,7 @@ public class PlayTests
 	[Fact]
 	public void TimeOutOpensTheContinuePopupAndNoRestartsTheTry ()
 	{
-		Run run = new Run (TimeOut + "show\nwait 1\ndrag 200 300 250 300\nshow\ntap 149 400\nwait 0.1\nshow\nback\nwait 0.1\nshow\n");
+		Run run = new Run (TimeOut + "show\nwait 1\ndrag 200 300 250 300\nshow\ntap 149 400\nwait 0.1\nshow\nback\nshow\n");
 		Assert.Contains ("Prefab_continuePopup(Clone) 66,-200\n", run.Show (0));
 		Assert.Equal ("0000", run.Timer (0));
 		Assert.Equal (run.Line (0, "Prefab_npc_01(Clone)"), run.Line (1, "Prefab_npc_01(Clone)"));
@@ -146,7 +146,7 @@ public class PlayTests
 	[Fact]
 	public void ContinueYesUnpaidRestartsTheTry ()
 	{
-		Run run = new Run (TimeOut + "tap 331 400\nwait 0.1\nshow\nback\nwait 0.1\nshow\n");
+		Run run = new Run (TimeOut + "tap 331 400\nwait 0.1\nshow\nback\nshow\n");
 		Assert.Contains ("billing: purchase continue_1_1000", run.output);
 		Assert.Contains ("Prefab_player(Clone) 40,-120\n", run.Show (0));
 		Assert.DoesNotContain ("Prefab_continuePopup", run.Show (0));
@@ -165,7 +165,7 @@ public class PlayTests
 	[Fact]
 	public void BackClosesTheContinuePopupAndPlayGoesOn ()
 	{
-		Run run = new Run (TimeOut + "back\nwait 0.1\nshow\ndrag 200 300 250 300\nshow\nback\nwait 0.1\nshow\n");
+		Run run = new Run (TimeOut + "back\nshow\ndrag 200 300 250 300\nshow\nback\nshow\n");
 		Assert.DoesNotContain ("Prefab_continuePopup", run.Show (0));
 		Assert.StartsWith ("29", run.Timer (0));
 		Assert.Contains ("Prefab_player(Clone) 140,-120\n", run.Show (1));
@@ -187,10 +187,12 @@ public class PlayTests
 	[Fact]
 	public void BackButtonOrKeyGoesToTheMapSelectThroughAnInterstitial ()
 	{
-		Run run = new Run (Stage1 + "tap 35 35\nwait 0.1\nshow\ntap 103 107\nback\nwait 0.1\nshow\ntap 195 107\nwait 1\nshow\n", "ClearMapNumber=2");
+		Run run = new Run (Stage1 + "tap 35 35\nshow\ntap 103 107\nback\nshow\ntap 195 107\nwait 1\nshow\n", "ClearMapNumber=2");
 		Assert.Equal (3, Run.Count (run.output, "ad: interstitial shown"));
-		Assert.Contains ("Sprite_menuBG 0,0 world_map_01\n", run.Show (0));
-		Assert.StartsWith ("ExitBall_menu", run.Show (1));
+		foreach (int n in new[] { 0, 1 }) {
+			Assert.Contains ("Sprite_menuBG 0,0 world_map_01\n", run.Show (n));
+			Assert.Equal (1, Run.Count (run.Show (n), "\nObject_googleAds "));
+		}
 		// left while paused by the tutorial, the next stage is not paused
 		Assert.Equal ("2898", run.Timer (2));
 	}
