@@ -50,7 +50,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T> (); }
-		public Component GetComponent (string type) { return gameObject.GetComponent (type); }
 
 		internal Component Copy ()
 		{
@@ -243,7 +242,7 @@ namespace UnityEngine
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static bool GetKeyDown (KeyCode key) { return key == KeyCode.Mouse0 ? down : escape; }
 		public static bool GetKeyUp (KeyCode key) { return key == KeyCode.Mouse0 && up; }
-		public static bool GetKey (KeyCode key) { return key == KeyCode.Mouse0 ? held : escape; }
+		public static bool GetKey (KeyCode key) { return key == KeyCode.Mouse0 && held; }
 	}
 
 	public static class Screen
