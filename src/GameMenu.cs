@@ -316,7 +316,7 @@ public class GameMenu : MonoBehaviour
 		Rect[] rectMap = new Rect[28];
 
 		for (int i = 0; i < 28; i++)
-			rectMap [i] = new Rect ((57 + (i % 4) * 92) * COMMONDATA.g_scale_x, (61 + (i / 4) * 92) * COMMONDATA.g_scale_y, 92 * COMMONDATA.g_scale_x, 92 * COMMONDATA.g_scale_x);
+			rectMap [i] = new Rect ((57 + (i % 4) * 92) * COMMONDATA.g_scale_x, (61 + (i / 4) * 92) * COMMONDATA.g_scale_y, 92 * COMMONDATA.g_scale_x, 92 * COMMONDATA.g_scale_y);
 
 		for (int i = 0; i < 28; i++) {
 			if (rectMap [i].Contains (pressPos))

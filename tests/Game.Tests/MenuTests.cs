@@ -85,6 +85,9 @@ public class MenuTests
 		Assert.StartsWith ("ExitBall_menu", run.Show (0));
 		Assert.StartsWith ("ExitBall_play", run.Show (1));
 		Assert.Contains ("Sprite_map 0,-80 map_01_02\n", run.Show (1));
+		// on a screen of another shape a cell is as tall as its row
+		run = new Run ("tap 240 420\ntap 103 175\nshow\n", "", null, "480", "960");
+		Assert.StartsWith ("ExitBall_play", run.Show (0));
 	}
 
 	[Fact]
