@@ -318,18 +318,18 @@ namespace UnityEngine
 
 		public static void ReportProgress (string id, double progress, Action<bool> callback)
 		{
-			if (localUser.authenticated && progress >= 100.0)
+			if (progress >= 100.0)
 				achievements.Add (id);
-			Console.WriteLine ("social: achievement " + id + " " + progress + "%" + (localUser.authenticated ? "" : " refused, not signed in"));
-			callback (localUser.authenticated);
+			Console.WriteLine ("social: achievement " + id + " " + progress + "%");
+			callback (true);
 		}
 
 		public static void ReportScore (long score, string board, Action<bool> callback)
 		{
-			if (localUser.authenticated && (!scores.ContainsKey (board) || score > scores [board]))
+			if (!scores.ContainsKey (board) || score > scores [board])
 				scores [board] = score;
-			Console.WriteLine ("social: score " + score + " to " + board + (localUser.authenticated ? "" : " refused, not signed in"));
-			callback (localUser.authenticated);
+			Console.WriteLine ("social: score " + score + " to " + board);
+			callback (true);
 		}
 
 		public static void ShowAchievementsUI () { Console.WriteLine ("social: achievements [" + string.Join (", ", achievements) + "]"); }
