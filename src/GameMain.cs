@@ -64,7 +64,7 @@ public class GameMain : MonoBehaviour
 			// 광고가 끝난후 게임이 시작된다.
 			if(COMMONDATA.g_state_showInterstitial == 1)
 			{
-				if(m_elapsedTime_play < 30f)
+				if(m_elapsedTime_play < m_playTime)
 				{
 					m_elapsedTime_play += Time.deltaTime;
 				}
