@@ -380,7 +380,6 @@ public class GameMain : MonoBehaviour
 		
 		for(i=0; i<4; i++)
 		{
-			_strArray_tmp = null;
 			_strArray_tmp = _strArray[i].Split(","[0]);
 			
 			if(_strArray_tmp[0].Contains("map") == true)
@@ -417,8 +416,7 @@ public class GameMain : MonoBehaviour
 		
 		int _finalCount = 0;
 		
-		TextAsset _textAsset = null;
-		_textAsset = (TextAsset)Resources.Load(fileName);
+		TextAsset _textAsset = (TextAsset)Resources.Load(fileName);
 		
 		_strArray = _textAsset.text.Split("\n"[0]);
 		_count = 1;
@@ -426,11 +424,9 @@ public class GameMain : MonoBehaviour
 		{
 			_startNumTmp = _count++;
 			_finalCount = int.Parse(_strArray[_count++].Trim());
-			_vTemp = null;
 			_vTemp = new Vector3[_finalCount];
 			for(j=0; j<_finalCount; j++)
 			{
-				_strArray_tmp = null;
 				_strArray_tmp = _strArray[_count++].Split(","[0]);
 				_vTemp[j] = new Vector3(float.Parse(_strArray_tmp[0].Trim()),float.Parse(_strArray_tmp[1].Trim()),0);
 			}
@@ -476,8 +472,6 @@ public class GameMain : MonoBehaviour
 				}
 			}
 		}
-		
-		_texture = null;
 	}
 	
 	// Set Player Object
@@ -554,8 +548,7 @@ public class GameMain : MonoBehaviour
 		GameObject _obj = NGUITools.AddChild(GameObject.Find ("Panel"), Resources.Load(resourcesPath) as GameObject);
 		_obj.transform.localPosition = localPosition;
 		
-		Script_NPC tempScript = _obj.GetComponent<Script_NPC>();
-		tempScript.init(movePosition);
+		_obj.GetComponent<Script_NPC>().init(movePosition);
 	}
 
 	// Sound Playing

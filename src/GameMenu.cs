@@ -196,8 +196,7 @@ public class GameMenu : MonoBehaviour
 
 	void touchPress_mapselect (Vector2 pressPos)
 	{
-		int selectMapIndex = 0;
-		selectMapIndex = getMapIndex (pressPos);
+		int selectMapIndex = getMapIndex (pressPos);
 		if (selectMapIndex > 0) {
 			if ((selectMapIndex + COMMONDATA.g_selectWroldIndex * 28) <= COMMONDATA.g_curMapNumber) {
 				COMMONDATA.g_selectMapNumber = selectMapIndex + COMMONDATA.g_selectWroldIndex * 28;

@@ -191,9 +191,6 @@ public class Script_Player : MonoBehaviour {
 			return;
 		}
 		
-		Vector2 temp = releasePos;
-		temp.y = Screen.height-temp.y;
-		
 		_moveState = 0;
 		_pressPos = Vector3.zero;
 		_movePos = Vector3.zero;
